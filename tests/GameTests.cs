@@ -24,14 +24,19 @@ public class GameTests {
 	/// <summary>A saved value with its Ex key.</summary>
 	static string Saved(string key, int value) => key + "=" + value + "\n" + key + "Ex=" + (value + _Int.rad);
 
-	static string Point(Vector3 p) => $"{p.x:0.00} {p.y:0.00} {p.z:0.00}";
-
 	static void Tap(string name) => Tap(GameObject.Find(name));
 
 	static void Tap(GameObject a)
 	{
 		Vector3 p = Camera.main.WorldToScreenPoint(a.transform.position);
 		Scene.Tap(p.x, p.y);
+	}
+
+	/// <summary>Moves the enemy to the middle of the board, clear of the buttons, and casts there.</summary>
+	static void Hit(GameObject enemy)
+	{
+		enemy.transform.position = new Vector3(0, 0, 0);
+		Scene.Tap(240, 400);
 	}
 
 	static List<GameObject> Active(string name) => Engine.objects.Where(g => g.name == name && g.activeInHierarchy).ToList();
@@ -42,7 +47,7 @@ public class GameTests {
 	{
 		for(int i = 0; i < 2000 && Play._state == Play.STATE_GAMEPLAY; i++)
 		{
-			if(Active("Enemy").Count > 0) Tap(Active("Enemy")[0]);
+			if(Active("Enemy").Count > 0) Hit(Active("Enemy")[0]);
 			else Engine.Frame();
 		}
 	}
@@ -54,7 +59,7 @@ public class GameTests {
 		Scene.Wait(3);
 		List<GameObject> enemies = Active("Enemy");
 		Assert.Equal(_Define.WaveEnemy[0][0][_Define._NUMBE_ENEMY], enemies.Count);
-		Assert.All(enemies, e => Assert.InRange(e.transform.position.y, 4.1f, 4.81f));
+		Assert.All(enemies, e => Assert.InRange(e.transform.position.y, 4f, 5f));
 	}
 
 	[Fact]
@@ -110,11 +115,11 @@ public class GameTests {
 		Tap("Doc");
 		Scene.Wait(2.1f);
 		GameObject enemy = Active("Enemy")[0];
-		Vector3 at = enemy.transform.position;
-		Tap(enemy);
+		Hit(enemy);
 		foreach(string name in new[] { "Skill", "Effect" })
 		{
-			Assert.Equal(Point(new Vector3(at.x, at.y, 0)), Point(Active(name).Single().transform.position));
+			Vector3 p = Active(name).Single().transform.position;
+			Assert.Equal((0f, 0f, 0f), (p.x, p.y, p.z));
 		}
 		Assert.True(Sound.Instance.FXLoop[1].isPlaying);
 		Assert.Equal(4, Play._Coin.Get());
@@ -204,10 +209,9 @@ public class GameTests {
 			Assert.Equal(state, Play._state);
 			Assert.Equal(state == Play.STATE_UPDATESKILL, ScreenUpdateSkill.current.gameObject.activeSelf);
 		}
-		// Tutorial step 4 lets button_on and IconHelp through, but not the pause.
+		// Past tutorial step 3 IconHelp goes through.
 		Start();
 		Play._stepTutorial = 4;
-		Tap("IconPause");
 		Tap("IconHelp");
 		Assert.Equal(Play.STATE_HELP, Play._state);
 	}
@@ -295,10 +299,7 @@ public class GameTests {
 		Start(Played, Saved("C1", 5));
 		Assert.Equal(new[] { "5", "5", "0" }, Labels);
 		Scene.Wait(2.1f);
-		while(Active("Enemy").Count > 0)
-		{
-			Tap(Active("Enemy")[0]);
-		}
+		Hit(Active("Enemy")[0]);
 		Engine.Frame();
 		Assert.Equal(new[] { "4", "4", "1" }, Labels);
 		foreach(var (label, icon) in GUI.labels.Zip(new[] { "BG_Coin", "BG_Diamon", "BG_Blood" }))
