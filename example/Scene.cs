@@ -54,20 +54,18 @@ public static class Scene {
 
 		ScreenPause pause = game.AddComponent<ScreenPause>();
 		pause.PauseGame = Add("PauseGame", 0, 0.5f, -1);
-		foreach(string name in new[] { "IconClose 2 3.5", "LD -1.5 2", "Rating 0 2", "IconMusic -1.5 0.5", "IconSfx 1.5 0.5", "Exit -1.5 -1", "FreeDiamon 1.5 -1" })
+		foreach(var (name, x, y) in new[] { ("IconClose", 2, 3.5f), ("LD", -1.5f, 2), ("Rating", 0, 2), ("IconMusic", -1.5f, 0.5f), ("IconSfx", 1.5f, 0.5f), ("Exit", -1.5f, -1), ("FreeDiamon", 1.5f, -1) })
 		{
-			string[] w = name.Split(' ');
-			Button(w[0], float.Parse(w[1]), float.Parse(w[2]), pause.PauseGame);
+			Button(name, x, y, pause.PauseGame);
 		}
 		pause.TextMusic = Text("TextMusic", "Music : On", -1.5f, pause.PauseGame);
 		pause.TextSfx = Text("TextSfx", "Sfx : On", 1.5f, pause.PauseGame);
 
 		GameObject upgrade = Add("ScreenUpdateSkill", 0, 0.5f, -1);
 		upgrade.AddComponent<ScreenUpdateSkill>();
-		foreach(string name in new[] { "Skill0 -2.25 3", "Skill1 -0.75 3", "Skill2 0.75 3", "Skill3 2.25 3", "IconDame -2.5 1", "IconSpec -2.5 -0.5" })
+		foreach(var (name, x, y) in new[] { ("Skill0", -2.25f, 3), ("Skill1", -0.75f, 3), ("Skill2", 0.75f, 3), ("Skill3", 2.25f, 3), ("IconDame", -2.5f, 1), ("IconSpec", -2.5f, -0.5f) })
 		{
-			string[] w = name.Split(' ');
-			Add(w[0], float.Parse(w[1]), float.Parse(w[2]), -2, upgrade).AddComponent<UpdateSkill>();
+			Add(name, x, y, -2, upgrade).AddComponent<UpdateSkill>();
 		}
 		Add("IconDoc", 1.5f, -2.5f, -2, upgrade);
 		Add("ScreenWin", 0, 0, -1).AddComponent<ScreenWin>();

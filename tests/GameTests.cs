@@ -24,11 +24,9 @@ public class GameTests {
 	/// <summary>A saved value with its Ex key.</summary>
 	static string Saved(string key, int value) => key + "=" + value + "\n" + key + "Ex=" + (value + _Int.rad);
 
-	static void Tap(string name) => Tap(GameObject.Find(name));
-
-	static void Tap(GameObject a)
+	static void Tap(string name)
 	{
-		Vector3 p = Camera.main.WorldToScreenPoint(a.transform.position);
+		Vector3 p = Camera.main.WorldToScreenPoint(GameObject.Find(name).transform.position);
 		Scene.Tap(p.x, p.y);
 	}
 
