@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Walks down the board from where it was spawned and stops at the bottom edge of the screen. When its blood
-/// runs out it goes back to the pool and counts as a kill.
+/// Walks down the board from where it was spawned and stops at the bottom edge of the screen.
+/// When its blood runs out it goes back to the pool and counts as a kill.
 /// </summary>
 public class Enemy : MonoBehaviour {
 	public int blood;
