@@ -41,7 +41,8 @@ public static class Scene {
 		string[] elements = { "Lua", "Doc", "Loc", "Bang" };
 		for(int i = 0; i < 4; i++)
 		{
-			main.ActiveSkillChoose[i] = Add("ActiveSkillChoose", -2.25f + 1.5f * i, -4.5f, -1, Button(elements[i], -2.25f + 1.5f * i, -4.5f));
+			float x = -2.25f + 1.5f * i;
+			main.ActiveSkillChoose[i] = Add("ActiveSkillChoose", x, -4.5f, -1, Button(elements[i], x, -4.5f));
 		}
 		Button("IconPause", 2.5f, 4.5f);
 		Button("button_on", 2.5f, -3.5f);

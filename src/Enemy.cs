@@ -14,7 +14,8 @@ public class Enemy : MonoBehaviour {
 
 	public void InitBoss(int type)
 	{
-		blood = 4 * (10 + 10 * type);
+		Init(type);
+		blood *= 4;
 	}
 
 	void Update()

@@ -81,7 +81,7 @@ namespace UnityEngine {
 
 		public void SetActive(bool value) {
 			active = value;
-			Engine.Wake();
+			if (value) Engine.Wake();
 		}
 
 		public T GetComponent<T>() => parts.OfType<T>().FirstOrDefault();
