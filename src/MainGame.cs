@@ -291,7 +291,7 @@ public class MainGame : MonoBehaviour {
 				GameObject a = PoolPlayer.current.GetPoolObject(2);
 				float x =UnityEngine.Random.Range(-2f,2f);
 				a.transform.position =new Vector3(x,5+UnityEngine.Random.Range(0.1f,0.8f),0);
-				Enemy skill = a.GetComponent<Enemy>();
+				Enemy enemy = a.GetComponent<Enemy>();
 				a.SetActive(true);
 				if(level<=_Define._LevelTutorial)
 				{
@@ -303,7 +303,7 @@ public class MainGame : MonoBehaviour {
 					// level 7 with base type 1 gives type 6.
 					r=GamePlay.current._Level + r -2;
 				}
-				skill.Init(r);
+				enemy.Init(r);
 			}
 
 		}
@@ -314,7 +314,7 @@ public class MainGame : MonoBehaviour {
 				GameObject a = PoolPlayer.current.GetPoolObject(2);
 				float x =UnityEngine.Random.Range(-2f,2f);
 				a.transform.position =new Vector3(0,5,0);
-				Enemy skill = a.GetComponent<Enemy>();
+				Enemy enemy = a.GetComponent<Enemy>();
 				a.SetActive(true);
 				r= _Define.WaveEnemy[level][wav][_Define._TYPE_ENEMY];
 				if(level<=_Define._LevelTutorial)
@@ -325,7 +325,7 @@ public class MainGame : MonoBehaviour {
 					r= _Define.WaveEnemy[level][wav][_Define._TYPE_ENEMY] ;
 					r=GamePlay.current._Level + r -2;
 				}
-				skill.InitBoss(r);
+				enemy.InitBoss(r);
 			}
 		}
 
