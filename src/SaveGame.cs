@@ -72,8 +72,7 @@ public class SaveGame : MonoBehaviour {
 
 	public int LoadItemInt(string db)
 	{
-		int value = PlayerPrefs.GetInt(db);
-		return value;
+		return PlayerPrefs.GetInt(db);
 	}
 
 
@@ -92,8 +91,7 @@ public class SaveGame : MonoBehaviour {
 	{
 
 		PlayerPrefs.SetInt(name,data.Get());
-		string name2 = name+"Ex";
-		PlayerPrefs.SetInt(name2,data.GetNativeEx());
+		PlayerPrefs.SetInt(name+"Ex",data.GetNativeEx());
 		
 	}		
 	
@@ -102,8 +100,7 @@ public class SaveGame : MonoBehaviour {
 	{
 		
 		int value = PlayerPrefs.GetInt(name) ;
-		string name2 =name+"Ex";
-		int value2 = PlayerPrefs.GetInt(name2);
+		int value2 = PlayerPrefs.GetInt(name+"Ex");
 		// Each load adds a new _Int component to this object.
 		_Int a = this.gameObject.AddComponent<_Int>( );
 		a.Set(0);
