@@ -121,7 +121,7 @@ public class MainGame : MonoBehaviour {
 	GameObject selected;
 	/// <summary>
 	/// The parameter shadows the field of the same name. Dispatch is by exact object name, so the
-	/// renamed scene objects must keep these names.
+	/// scene objects must keep these names.
 	/// </summary>
 	public void checkGameObject(GameObject selected)
 	{
